@@ -1,0 +1,157 @@
+using System;
+using System.Text;
+public class Utilities
+{
+    public static string Int2String(int i)
+    {
+        return i.ToString();
+    }
+
+    /// <summary>
+    /// Both overloads only build a substring and discard it; the buffer argument is never written.
+    /// </summary>
+    public static void getChars(string name, int first, int last, sbyte[] m_workBuf, int offeset)
+    {
+        name.Substring(first, last - first);
+    }
+
+    public static void getChars(string name, int first, int last, char[] m_workBuf, int offeset)
+    {
+        name.Substring(first, last - first);
+    }
+
+    public static bool equalsIgnoreCase(string hasMoreInfo, string p)
+    {
+        if (p == null)
+            return hasMoreInfo == null;
+
+        // Throws if only the first argument is null; compares lower-cased forms using the current
+        // culture.
+        return hasMoreInfo.ToLower().Equals(p.ToLower());
+
+    }
+
+    /// <summary>
+    /// Encodes as UTF-8 and returns signed bytes.
+    /// </summary>
+    public static SByte[] GetBytes(string message)
+    {
+
+
+        return Byte2SByte(System.Text.Encoding.UTF8.GetBytes(message));
+
+    }
+
+    public static bool EqualsIgnoreCase(String p_1, String p_2)
+    {
+
+        // Unlike equalsIgnoreCase, this throws if either argument is null.
+        return p_1.ToUpper() == p_2.ToUpper();
+    }
+
+    #region "Conversion methods"
+    private static readonly System.DateTime Epoch = new DateTime(1970, 1, 1);
+    public static sbyte[] Byte2SByte(byte[] buf)
+    {
+        return Byte2SByte(buf, 0, buf.Length);
+    }
+
+    public static sbyte[] Byte2SByte(byte[] buf, int offset, int len)
+    {
+        sbyte[] sbuf = new sbyte[len];
+        Buffer.BlockCopy(buf, offset, sbuf, 0, len);
+        return sbuf;
+    }
+
+    public static byte[] SByte2Byte(sbyte[] buf)
+    {
+        return SByte2Byte(buf, 0, buf.Length);
+    }
+
+    public static byte[] SByte2Byte(sbyte[] buf, int offset, int len)
+    {
+        byte[] sbuf = new byte[len];
+        Buffer.BlockCopy(buf, offset, sbuf, 0, len);
+        return sbuf;
+    }
+    #endregion
+
+    #region "Low level utility methods"
+    public static long HostToNetworkOrder(long val)
+    {
+
+        // Reverses all 8 bytes without checking host endianness, e.g. 0x0102030405060708 becomes
+        // 0x0807060504030201.
+        long _val0 = ((byte)(val & 0xFF));
+        long _val1 = ((byte)((val >> 8) & 0xFF));
+        long _val2 = ((byte)((val >> 16) & 0xFF));
+        long _val3 = ((byte)((val >> 24) & 0xFF));
+        long _val4 = ((byte)((val >> 32) & 0xFF));
+        long _val5 = ((byte)((val >> 40) & 0xFF));
+        long _val6 = ((byte)((val >> 48) & 0xFF));
+        long _val7 = ((byte)((val >> 56) & 0xFF));
+
+        long retVal =
+        (_val0 << 56) |
+        (_val1 << 48) |
+        (_val2 << 40) |
+        (_val3 << 32) |
+        (_val4 << 24) |
+        (_val5 << 16) |
+        (_val6 << 8) |
+        (_val7 << 0);
+        return retVal;
+    }
+
+    public static int HostToNetworkOrder(int val)
+    {
+        int _val0 = ((byte)(val & 0xFF));
+        int _val1 = ((byte)((val >> 8) & 0xFF));
+        int _val2 = ((byte)((val >> 16) & 0xFF));
+        int _val3 = ((byte)((val >> 24) & 0xFF));
+
+        int retVal = (_val0 << 24) | (_val1 << 16) | (_val2 << 8) | (_val3 << 0);
+
+        return retVal;
+    }
+
+    public static short HostToNetworkOrder(short val)
+    {
+        short _val0 = ((byte)(val & 0xFF));
+        short _val1 = ((byte)((val >> 8) & 0xFF));
+
+        // Example: 0x1234 becomes 0x3412. The cast back to short may give a negative value.
+        short retVal = (short)((_val0 << 8) | (_val1 << 0));
+
+        return retVal;
+    }
+
+    public static long NetworkToHostOrder(long val)
+    {
+
+        // Byte reversal is its own inverse, so conversion back to host order reuses the same swap.
+        long retVal = HostToNetworkOrder(val);
+
+        return retVal;
+    }
+
+    public static int NetworkToHostOrder(int val)
+    {
+        int retVal = HostToNetworkOrder(val);
+        return retVal;
+    }
+
+    public static short NetworkToHostOrder(short val)
+    {
+        short retVal = HostToNetworkOrder(val);
+        return retVal;
+    }
+
+    public static long CurrentTimeMillis()
+    {
+        // Milliseconds since 1970-01-01 UTC, as Java's currentTimeMillis.
+        return (long)(DateTime.UtcNow - Epoch).TotalMilliseconds;
+
+    }
+    #endregion
+}

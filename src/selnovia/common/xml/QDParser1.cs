@@ -1,0 +1,14 @@
+using System;
+
+namespace selnovia.common.xml
+{
+    public class QDParser1
+    {
+        /// <summary>
+        /// Returns immediately without reading the stream or calling the listener.
+        /// </summary>
+        public static void Parse(Object listner, DataInputStream xmlDis)
+        {
+        }
+    }
+}
