@@ -1,4 +1,5 @@
 using System;
+using java.io;
 
 /// <summary>
 /// Serves bytes from an in-memory array that may hold either byte or sbyte elements.

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using java.io;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;

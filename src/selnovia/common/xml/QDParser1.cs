@@ -1,4 +1,5 @@
 using System;
+using java.io;
 
 namespace selnovia.common.xml
 {
