@@ -79,8 +79,7 @@ public class ByteArrayInputStream : InputStream {
       long ret = 0;
       if(n > 0) {
          long pos = m_pos;
-         // The position is not capped, so skipping past the end makes available() negative.
-         m_pos += (int)n;
+         m_pos += (int)Math.Min(n, available());
          ret = m_pos - pos;
       }
       return ret;

@@ -16,11 +16,12 @@ public class DataStreamTests
         output.writeBoolean(true);
         output.writeChar('\u00e9');
         output.writeUTF("h\u00e9");
+        output.writeFloat(2.75f);
         output.write(new sbyte[] { 7, 8 });
-        Assert.Equal(25, bytes.size());
+        Assert.Equal(29, bytes.size());
 
         byte[] data = bytes.toUnSignedByteArray();
-        Assert.Equal(new byte[] { 1, 2, 3, 4, 255, 255, 255, 255, 255, 255, 255, 254, 255, 253, 255, 1, 0, 0xe9, 0, 3, (byte)'h', 0xc3, 0xa9, 7, 8 }, data);
+        Assert.Equal(new byte[] { 1, 2, 3, 4, 255, 255, 255, 255, 255, 255, 255, 254, 255, 253, 255, 1, 0, 0xe9, 0, 3, (byte)'h', 0xc3, 0xa9, 0x40, 0x30, 0, 0, 7, 8 }, data);
         Assert.Equal(Utilities.Byte2SByte(data), bytes.toByteArray());
 
         DataInputStream input = new DataInputStream(new ByteArrayInputStream(data));
@@ -31,10 +32,20 @@ public class DataStreamTests
         Assert.True(input.readBoolean());
         Assert.Equal('\u00e9', input.readChar());
         Assert.Equal("h\u00e9", input.readUTF());
+        Assert.Equal(2.75f, input.readFloat());
         sbyte[] rest = new sbyte[2];
         input.readFully(rest);
         Assert.Equal(new sbyte[] { 7, 8 }, rest);
         Assert.Throws<EndOfStreamException>(() => input.readInt());
+    }
+
+    [Fact]
+    public void UtfLengthAbove32767()
+    {
+        string text = new string('x', 40000);
+        ByteArrayOutputStream bytes = new ByteArrayOutputStream();
+        new DataOutputStream(bytes).writeUTF(text);
+        Assert.Equal(text, new DataInputStream(new ByteArrayInputStream(bytes.toByteArray())).readUTF());
     }
 
     [Fact]
@@ -45,9 +56,12 @@ public class DataStreamTests
     }
 
     [Fact]
-    public void CloseKeepsTheBytes()
+    public void ResetDiscardsAndCloseKeepsTheBytes()
     {
         ByteArrayOutputStream bytes = new ByteArrayOutputStream(16);
+        bytes.write(new sbyte[] { 1, 2, 3 });
+        bytes.reset();
+        Assert.Equal(0, bytes.size());
         bytes.write(5);
         bytes.close();
         Assert.Equal(new sbyte[] { 5 }, bytes.toByteArray());

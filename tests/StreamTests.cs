@@ -18,6 +18,9 @@ public class StreamTests
         input.reset();
         Assert.Equal(2, input.skip(2));
         Assert.Equal(4, input.read());
+        Assert.Equal(1, input.skip(10));
+        Assert.Equal(0, input.available());
+        Assert.Equal(-1, input.read(buf, 0, 4));
     }
 
     [Fact]
@@ -42,6 +45,7 @@ public class StreamTests
     {
         java.io.InputStream input = new java.io.InputStream(new MemoryStream(new byte[] { 10, 20, 30, 40, 50 }));
         Assert.Equal(10, input.read());
+        Assert.Equal(4, input.available());
         Assert.True(input.markSupported());
         input.mark(0);
         sbyte[] sbuf = new sbyte[3];

@@ -250,6 +250,12 @@ namespace java.io
 				return m_buffer.Length;
 		}
 
+		public override void reset()
+		{
+			// Discards what was written, as Java's ByteArrayOutputStream.reset does.
+			m_stream.SetLength(0);
+		}
+
 
 
 	}
@@ -346,8 +352,7 @@ namespace java.io
 
 		public virtual int available()
 		{
-			// The whole length is reported, not what remains after the current position.
-			return (int) m_stream.Length;
+			return (int) (m_stream.Length - m_stream.Position);
 		}
 
 		protected virtual void ensureRead()
@@ -439,9 +444,8 @@ namespace java.io
 
 		public virtual System.String readUTF()
 		{
-			// The length prefix is read as a signed short, so a prefix above 32767 becomes
-			// negative and the array allocation below throws.
-			int length = (int)readShort();
+			// The length prefix is read as an unsigned 16-bit count, 0 to 65535.
+			int length = readShort() & 0xFFFF;
 			if (length == 0)
 				return "";
 			byte[] temp = new byte[length];
@@ -500,8 +504,8 @@ namespace java.io
 
 		public virtual float readFloat()
 		{
-			// This mirrors writeFloat, which stores a truncated whole number as a 64-bit integer.
-			return readLong();
+			// This mirrors writeFloat, which stores the float's 32-bit IEEE 754 pattern as an int.
+			return System.BitConverter.ToSingle(System.BitConverter.GetBytes(readInt()), 0);
 		}
 
 		public virtual void readFully(System.SByte[] buf)
@@ -658,9 +662,8 @@ namespace java.io
 
 		public virtual void writeFloat(float i)
 		{
-			// The float is truncated to a whole number and sent as a 64-bit integer; readFloat
-			// reverses this, so fractions are lost in the round trip.
-			writeLong((long)i);
+			// The float's 32-bit IEEE 754 pattern is sent as an int; readFloat reverses this.
+			writeInt(System.BitConverter.ToInt32(System.BitConverter.GetBytes(i), 0));
 		}
 
 		public virtual void writeBoolean(bool i)
@@ -678,8 +681,7 @@ namespace java.io
 		public virtual void writeUTF(String i)
 		{
 			byte[] b = System.Text.Encoding.UTF8.GetBytes(i);
-			// The byte count is cast to short, so a string whose UTF-8 form exceeds 32767 bytes
-			// writes a prefix that does not match the bytes that follow it.
+			// The byte count is written as 16 bits, which readUTF reads back unsigned.
 			writeShort((short)b.Length);
 			m_writer.Write(b);
 		}
