@@ -28,7 +28,7 @@ public class ArrayList : List<object>
         return base[index];
     }
     /// <summary>
-    /// Only grows the list, padding with nulls; a smaller size leaves the list unchanged.
+    /// Grows the list, padding with nulls, or drops the elements from index size on.
     /// </summary>
     public void setSizeJava(int size)
     {
@@ -44,6 +44,10 @@ public class ArrayList : List<object>
                 base.Add(null);
             }
 
+        }
+        else if (diff < 0)
+        {
+            base.RemoveRange(size, -diff);
         }
     }
 }

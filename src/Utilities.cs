@@ -8,16 +8,18 @@ public class Utilities
     }
 
     /// <summary>
-    /// Both overloads only build a substring and discard it; the buffer argument is never written.
+    /// Copies the chars from first up to last - 1 into the buffer from offeset on; the sbyte
+    /// overload narrows each char to a byte.
     /// </summary>
     public static void getChars(string name, int first, int last, sbyte[] m_workBuf, int offeset)
     {
-        name.Substring(first, last - first);
+        for (int i = first; i < last; i++)
+            m_workBuf[offeset++] = (sbyte)name[i];
     }
 
     public static void getChars(string name, int first, int last, char[] m_workBuf, int offeset)
     {
-        name.Substring(first, last - first);
+        name.CopyTo(first, m_workBuf, offeset, last - first);
     }
 
     public static bool equalsIgnoreCase(string hasMoreInfo, string p)

@@ -20,6 +20,9 @@ public class CollectionTests
         list.setSizeJava(4);
         Assert.Equal(4, list.size());
         Assert.Null(list.elementAt(3));
+        list.setSizeJava(1);
+        Assert.Equal(1, list.size());
+        Assert.Equal("a", list.elementAt(0));
     }
 
     [Fact]

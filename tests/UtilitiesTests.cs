@@ -7,6 +7,12 @@ public class UtilitiesTests
     public void JavaResults()
     {
         Assert.Equal("-42", Utilities.Int2String(-42));
+        char[] chars = new char[6];
+        Utilities.getChars("hello", 1, 4, chars, 2);
+        Assert.Equal(new char[] { '\0', '\0', 'e', 'l', 'l', '\0' }, chars);
+        sbyte[] bytes = new sbyte[6];
+        Utilities.getChars("hello", 1, 4, bytes, 2);
+        Assert.Equal(new sbyte[] { 0, 0, (sbyte)'e', (sbyte)'l', (sbyte)'l', 0 }, bytes);
         Assert.True(Utilities.equalsIgnoreCase("Hello", "hELLO"));
         Assert.False(Utilities.equalsIgnoreCase("Hello", null));
         Assert.True(Utilities.equalsIgnoreCase(null, null));
