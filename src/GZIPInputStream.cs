@@ -369,7 +369,8 @@ public class GZIPInputStream : InputStream
 
     public override bool markSupported()
     {
-        return v.markSupported();
+        // Only the compressed source could be rewound, not the inflater's state.
+        return false;
     }
 
     private void ReadHeader()
@@ -456,6 +457,8 @@ public class GZIPInputStream : InputStream
 
     private int ReadInflated(sbyte[] buffer, int offset, int length)
     {
+        if (length == 0)
+            return 0;
         do
         {
             int i;
@@ -1000,7 +1003,7 @@ public class GZIPInputStream : InputStream
                 int lengthCode;
                 // Length symbols 257-285 index CopyLengths. Entries 29 and 30 are 0 with 112 extra
                 // bits, so treat them as invalid codes.
-                if ((lengthCode = symbol - 257) < 0 || lengthCode > 30)
+                if ((lengthCode = symbol - 257) < 0 || lengthCode > 28)
                     return -1;
                 repeatLength = CopyLengths[lengthCode];
                 neededBits = CopyLengthExtraBits[lengthCode];

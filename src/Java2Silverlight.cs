@@ -74,7 +74,11 @@ public class CSharpUtils
     }
 
     byte[] buff = new byte[main.Stream.Length];
-    main.Stream.Read(buff, 0, buff.Length);
+    // Read may deliver fewer bytes than asked, so it is called until the buffer is full.
+    int done = 0, count;
+    while (done < buff.Length && (count = main.Stream.Read(buff, done, buff.Length - done)) > 0)
+      done += count;
+    main.Stream.Close();
 
     return new ByteArrayInputStream(buff);
   }

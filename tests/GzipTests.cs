@@ -83,6 +83,7 @@ public class GzipTests
         byte[] data = Text(3000);
         GZIPInputStream gzip = new GZIPInputStream(new ByteArrayInputStream(Gzip(data, CompressionLevel.Optimal)));
         Assert.Equal(data[0], gzip.read());
+        Assert.True(System.Threading.Tasks.Task.Run(() => Assert.Equal(0, gzip.read(new sbyte[4], 0, 0))).Wait(5000));
         Assert.Equal(1000, gzip.skip(1000));
         Assert.Equal(data[1001], gzip.read());
         Assert.Equal(1998, gzip.skip(5000));

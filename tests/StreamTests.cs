@@ -58,5 +58,8 @@ public class StreamTests
         Assert.Equal(new byte[] { 30, 40, 50, 0 }, buf);
         Assert.Equal(-1, input.read(buf, 0, 4));
         Assert.Equal(-1, input.read());
+        input.reset();
+        Assert.Equal(4, input.skip(10));
+        Assert.Equal(0, input.available());
     }
 }

@@ -339,7 +339,7 @@ namespace java.io
 				long pos = m_stream.Position;
 				// Seek returns the new position, so the difference is how far the position
 				// actually moved.
-				long posSkip = m_stream.Seek(n, System.IO.SeekOrigin.Current);
+				long posSkip = m_stream.Seek(System.Math.Min(n, available()), System.IO.SeekOrigin.Current);
 				skipCount = posSkip - pos;
 			}
 			return skipCount;
