@@ -9,10 +9,10 @@ using java.io;
 /// </summary>
 public class GZIPInputStream : InputStream
 {
-    public InputStream v;
-    public sbyte[] x;
-    public int W;
-    public bool l;
+    public InputStream source;
+    public sbyte[] readBuffer;
+    public int readLength;
+    public bool endOfStream;
     private readonly sbyte[] singleByteBuffer = new sbyte[1];
     private static readonly int[] GzipMagic = new int[] { 31, 139 };
     private bool headerRead;
@@ -259,49 +259,49 @@ public class GZIPInputStream : InputStream
     /// The second argument sets the size of the read buffer taken from the underlying stream and
     /// must be positive; ResetInflater(true) starts in block mode, so no zlib header is expected.
     /// </summary>
-    public GZIPInputStream(InputStream inputstream, int i1)
+    public GZIPInputStream(InputStream inputStream, int bufferSize)
         : base(null)
     {
-        v = inputstream;
+        source = inputStream;
         ResetInflater(true);
-        W = 0;
-        if (i1 <= 0)
+        readLength = 0;
+        if (bufferSize <= 0)
         {
             throw new System.IO.IOException("size <= 0");
         }
-        x = new sbyte[i1];
+        readBuffer = new sbyte[bufferSize];
     }
 
-    public GZIPInputStream(InputStream inputstream)
-        : this(inputstream, 512)
+    public GZIPInputStream(InputStream inputStream)
+        : this(inputStream, 512)
     {
     }
 
-    public override int read(byte[] abyte0, int i1, int j1)
+    public override int read(byte[] buf, int off, int len)
     {
         // Decodes into a scratch signed buffer of the same length, then copies back only the range
         // written, so offsets match in both arrays.
-        var sbs = new sbyte[abyte0.Length];
-        int result = read(sbs, i1, j1);
+        var sbs = new sbyte[buf.Length];
+        int result = read(sbs, off, len);
         if (result > 0)
-            Buffer.BlockCopy(sbs, i1, abyte0, i1, result);
+            Buffer.BlockCopy(sbs, off, buf, off, result);
         return result;
     }
 
-    public override int read(sbyte[] abyte0, int i1, int j1)
+    public override int read(sbyte[] buf, int off, int len)
     {
         // The header is parsed lazily on the first read; an empty source sets the end flag there
         // instead of throwing.
         if (!headerRead)
             ReadHeader();
-        if (l)
+        if (endOfStream)
             return -1;
-        j1 = ReadInflated(abyte0, i1, j1);
+        len = ReadInflated(buf, off, len);
         // The trailer is checked as soon as the last byte has been handed out, so later reads
         // return -1.
         if (IsFinished())
             ReadTrailer();
-        return j1;
+        return len;
     }
 
     public override int read()
@@ -312,35 +312,35 @@ public class GZIPInputStream : InputStream
         return singleByteBuffer[0] & 0xff;
     }
 
-    public override int read(sbyte[] abyte0)
+    public override int read(sbyte[] buf)
     {
-        return read(abyte0, 0, abyte0.Length);
+        return read(buf, 0, buf.Length);
     }
 
     public override void close()
     {
-        v.close();
+        source.close();
     }
 
     /// <summary>
     /// Skips by decompressing into a 512-byte scratch buffer; it returns fewer than requested only
     /// when the stream ends.
     /// </summary>
-    public override long skip(long l1)
+    public override long skip(long count)
     {
-        if (l1 < 0L)
+        if (count < 0L)
             throw new System.IO.IOException("negative skip length");
         sbyte[] b = new sbyte[512];
         long i = 0L;
         do
         {
-            if (i >= l1)
+            if (i >= count)
                 break;
-            long n = l1 - i;
+            long n = count - i;
             n = read(b, 0, n < b.Length ? (int)n : b.Length);
             if (n == -1L)
             {
-                l = true;
+                endOfStream = true;
                 break;
             }
             i += n;
@@ -356,15 +356,15 @@ public class GZIPInputStream : InputStream
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public override void mark(int i1)
+    public override void mark(int readlimit)
     {
-        v.mark(i1);
+        source.mark(readlimit);
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     public override void reset()
     {
-        v.reset();
+        source.reset();
     }
 
     public override bool markSupported()
@@ -377,36 +377,36 @@ public class GZIPInputStream : InputStream
     {
         int i, b;
         // An empty source is treated as end of stream rather than as a format error.
-        if ((i = v.read()) < 0)
+        if ((i = source.read()) < 0)
         {
-            l = true;
+            endOfStream = true;
             return;
         }
-        int n = v.read();
+        int n = source.read();
         if (i != GzipMagic[0] || n != GzipMagic[1])
             throw new System.IO.IOException("Not in GZIP format");
-        int method = v.read();
-        b = v.read();
+        int method = source.read();
+        b = source.read();
         // Only compression method 8 is accepted, and the three reserved flag bits (0xe0) must be
         // clear.
         if (method != 8 || (b & 0xe0) != 0)
             throw new System.IO.IOException("Corrupt GZIP header");
         // Skips the 4-byte modification time, the extra-flags byte and the OS byte.
         for (int skipped = 0; skipped < 6; skipped++)
-            if (v.read() < 0)
+            if (source.read() < 0)
                 throw new System.IO.IOException("Corrupt GZIP header");
         // Flag 4: the extra field has a 2-byte little-endian length followed by that many bytes.
         if ((b & 4) != 0)
         {
             int extraLength, high;
-            if ((extraLength = v.read()) < 0)
+            if ((extraLength = source.read()) < 0)
                 throw new System.IO.IOException("Corrupt GZIP header");
-            if ((high = v.read()) < 0)
+            if ((high = source.read()) < 0)
                 throw new System.IO.IOException("Corrupt GZIP header");
             extraLength += high << 8;
             while (extraLength-- != 0)
             {
-                if (v.read() < 0)
+                if (source.read() < 0)
                     throw new System.IO.IOException("Corrupt GZIP header");
             }
         }
@@ -414,18 +414,18 @@ public class GZIPInputStream : InputStream
         // Flag 8 marks a zero-terminated file name and flag 0x10 a zero-terminated comment; both
         // are discarded.
         if ((b & 8) != 0)
-            while ((j = v.read()) != 0)
+            while ((j = source.read()) != 0)
                 if (j < 0)
                     throw new System.IO.IOException("Corrupt GZIP header");
         if ((b & 0x10) != 0)
-            while ((j = v.read()) != 0)
+            while ((j = source.read()) != 0)
                 if (j < 0)
                     throw new System.IO.IOException("Corrupt GZIP header");
         // Flag 2: a 2-byte header CRC, which is read and not checked.
         if ((b & 2) != 0)
             for (int k = 0; k < 2; k++)
             {
-                if (v.read() < 0)
+                if (source.read() < 0)
                     throw new System.IO.IOException("Corrupt GZIP header");
             }
         headerRead = true;
@@ -439,12 +439,12 @@ public class GZIPInputStream : InputStream
         int i = GetRemaining();
         if (i > 8)
             i = 8;
-        Array.Copy(x, W - GetRemaining(), trailer, 0, i);
+        Array.Copy(readBuffer, readLength - GetRemaining(), trailer, 0, i);
         int j = 8 - i;
         while (j > 0)
         {
             int k;
-            if ((k = v.read(trailer, 8 - j, j)) <= 0)
+            if ((k = source.read(trailer, 8 - j, j)) <= 0)
                 throw new System.IO.IOException("Corrupt GZIP trailer");
             j -= k;
         }
@@ -452,7 +452,7 @@ public class GZIPInputStream : InputStream
         int size = (trailer[4] & 0xff) | ((trailer[5] & 0xff) << 8) | ((trailer[6] & 0xff) << 16) | (trailer[7] << 24);
         if (size != GetTotalOut())
             throw new System.IO.IOException("Corrupt GZIP trailer");
-        l = true;
+        endOfStream = true;
     }
 
     private int ReadInflated(sbyte[] buffer, int offset, int length)
@@ -468,10 +468,10 @@ public class GZIPInputStream : InputStream
                 return -1;
             if (IsFinished())
                 return -1;
-            // More input is fetched only once the buffer is fully consumed, because _mthif refuses
+            // More input is fetched only once the buffer is fully consumed, because Fill refuses
             // to refill while bytes remain.
             if (inputPos == inputEnd)
-                _mthif();
+                Fill();
         } while (true);
     }
 
@@ -482,27 +482,27 @@ public class GZIPInputStream : InputStream
         return (inputEnd - inputPos) + (bitsInBuffer >> 3);
     }
 
-    public virtual void _mthif()
+    public virtual void Fill()
     {
         int start = 0;
-        if ((W = v.read(x, start, x.Length)) < 0)
+        if ((readLength = source.read(readBuffer, start, readBuffer.Length)) < 0)
             throw new System.IO.IOException("Unexpected end of ZLIB input stream");
         if (inputPos < inputEnd)
             throw new System.IO.IOException("Internal State Error");
-        int end = start + W;
-        if (0 > start || start > end || end > x.Length)
+        int end = start + readLength;
+        if (0 > start || start > end || end > readBuffer.Length)
             throw new System.IO.IOException("Internal State Error");
         // PeekBits pulls two bytes at a time, so an odd-length fill moves one byte into the bit
         // buffer now to keep the remaining array length even.
-        if ((W & 1) != 0)
+        if ((readLength & 1) != 0)
         {
-            bitBuffer |= (x[start++] & 0xff) << bitsInBuffer;
+            bitBuffer |= (readBuffer[start++] & 0xff) << bitsInBuffer;
             bitsInBuffer += 8;
         }
-        inputBuffer = x;
+        inputBuffer = readBuffer;
         inputPos = start;
         inputEnd = end;
-        totalIn += W;
+        totalIn += readLength;
     }
 
     private bool NeedsDictionary()
@@ -526,7 +526,7 @@ public class GZIPInputStream : InputStream
         {
             if (inputPos == inputEnd)
                 return -1;
-            // Always loads two bytes, relying on the even-length rule kept by _mthif and
+            // Always loads two bytes, relying on the even-length rule kept by Fill and
             // CopyBytes; it returns -1 rather than reading a partial pair.
             bitBuffer |= ((inputBuffer[inputPos++] & 0xff) | ((inputBuffer[inputPos++] & 0xff) << 8)) << bitsInBuffer;
             bitsInBuffer += 16;
