@@ -672,7 +672,7 @@ public class GZIPInputStream : InputStream
         for (int j = 0; j <= 15; j++)
             blCount[j] = 0;
         for (int n = 0; n < count; n++)
-            blCount[(int)lengths[n]]++;
+            blCount[lengths[n]]++;
         int code = 0,
             treeSize = 512;
         for (int bits = 1; bits <= 15; bits++)
@@ -699,7 +699,7 @@ public class GZIPInputStream : InputStream
             int start = code & 0xfff80;
             for (int i = start; i < end; i += 128)
             {
-                tree[(int)BitReverse(i)] = (short)((-treePtr << 4) | bits);
+                tree[BitReverse(i)] = (short)((-treePtr << 4) | bits);
                 treePtr += 1 << (bits - 9);
             }
         }
@@ -708,7 +708,7 @@ public class GZIPInputStream : InputStream
             sbyte len = lengths[n];
             if (len != 0)
             {
-                int codeValue = nextCode[(int)len],
+                int codeValue = nextCode[len],
                     revCode = BitReverse(codeValue);
                 if (len <= 9)
                 {
@@ -731,7 +731,7 @@ public class GZIPInputStream : InputStream
                         revCode += 1 << len;
                     } while (revCode < treeLen);
                 }
-                nextCode[(int)len] = codeValue + (1 << (16 - len));
+                nextCode[len] = codeValue + (1 << (16 - len));
             }
         }
         return tree;

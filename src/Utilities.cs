@@ -84,16 +84,16 @@ public class Utilities
 
         // Reverses all 8 bytes without checking host endianness, e.g. 0x0102030405060708 becomes
         // 0x0807060504030201.
-        long _val0 = ((byte)(val & 0xFF));
-        long _val1 = ((byte)((val >> 8) & 0xFF));
-        long _val2 = ((byte)((val >> 16) & 0xFF));
-        long _val3 = ((byte)((val >> 24) & 0xFF));
-        long _val4 = ((byte)((val >> 32) & 0xFF));
-        long _val5 = ((byte)((val >> 40) & 0xFF));
-        long _val6 = ((byte)((val >> 48) & 0xFF));
-        long _val7 = ((byte)((val >> 56) & 0xFF));
+        long _val0 = val & 0xFF;
+        long _val1 = (val >> 8) & 0xFF;
+        long _val2 = (val >> 16) & 0xFF;
+        long _val3 = (val >> 24) & 0xFF;
+        long _val4 = (val >> 32) & 0xFF;
+        long _val5 = (val >> 40) & 0xFF;
+        long _val6 = (val >> 48) & 0xFF;
+        long _val7 = (val >> 56) & 0xFF;
 
-        long retVal =
+        return
         (_val0 << 56) |
         (_val1 << 48) |
         (_val2 << 40) |
@@ -102,19 +102,16 @@ public class Utilities
         (_val5 << 16) |
         (_val6 << 8) |
         (_val7 << 0);
-        return retVal;
     }
 
     public static int HostToNetworkOrder(int val)
     {
-        int _val0 = ((byte)(val & 0xFF));
-        int _val1 = ((byte)((val >> 8) & 0xFF));
-        int _val2 = ((byte)((val >> 16) & 0xFF));
-        int _val3 = ((byte)((val >> 24) & 0xFF));
+        int _val0 = val & 0xFF;
+        int _val1 = (val >> 8) & 0xFF;
+        int _val2 = (val >> 16) & 0xFF;
+        int _val3 = (val >> 24) & 0xFF;
 
-        int retVal = (_val0 << 24) | (_val1 << 16) | (_val2 << 8) | (_val3 << 0);
-
-        return retVal;
+        return (_val0 << 24) | (_val1 << 16) | (_val2 << 8) | (_val3 << 0);
     }
 
     public static short HostToNetworkOrder(short val)
@@ -123,30 +120,24 @@ public class Utilities
         short _val1 = ((byte)((val >> 8) & 0xFF));
 
         // Example: 0x1234 becomes 0x3412. The cast back to short may give a negative value.
-        short retVal = (short)((_val0 << 8) | (_val1 << 0));
-
-        return retVal;
+        return (short)((_val0 << 8) | (_val1 << 0));
     }
 
     public static long NetworkToHostOrder(long val)
     {
 
         // Byte reversal is its own inverse, so conversion back to host order reuses the same swap.
-        long retVal = HostToNetworkOrder(val);
-
-        return retVal;
+        return HostToNetworkOrder(val);
     }
 
     public static int NetworkToHostOrder(int val)
     {
-        int retVal = HostToNetworkOrder(val);
-        return retVal;
+        return HostToNetworkOrder(val);
     }
 
     public static short NetworkToHostOrder(short val)
     {
-        short retVal = HostToNetworkOrder(val);
-        return retVal;
+        return HostToNetworkOrder(val);
     }
 
     public static long CurrentTimeMillis()

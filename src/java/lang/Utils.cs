@@ -452,8 +452,7 @@ namespace java.io
 			readFully(temp, 0, length);
 			// The bytes are decoded as standard UTF-8, so the writer and reader must agree on this
 			// encoding for text outside ASCII.
-			System.String output = System.Text.Encoding.UTF8.GetString(temp, 0, length);
-			return output;
+			return System.Text.Encoding.UTF8.GetString(temp, 0, length);
 		}
 
 		public virtual int readInt()
@@ -675,7 +674,7 @@ namespace java.io
 
 		public virtual void writeChar(char i)
 		{
-			writeShort((short)i);
+			writeShort(i);
 		}
 
 		public virtual void writeUTF(String i)
