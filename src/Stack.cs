@@ -32,9 +32,9 @@ public class Stack : System.Collections.Generic.List<object>
         }
         return result;
     }
-    public object elementAt(int i1)
+    public object elementAt(int index)
     {
-        return this[i1];
+        return this[index];
     }
     public bool removeElement(object obj)
     {

@@ -8,28 +8,28 @@ public class Utilities
     }
 
     /// <summary>
-    /// Copies the chars from first up to last - 1 into the buffer from offeset on; the sbyte
+    /// Copies the chars from first up to last - 1 into the buffer from offset on; the sbyte
     /// overload narrows each char to a byte.
     /// </summary>
-    public static void getChars(string name, int first, int last, sbyte[] m_workBuf, int offeset)
+    public static void getChars(string s, int first, int last, sbyte[] buffer, int offset)
     {
         for (int i = first; i < last; i++)
-            m_workBuf[offeset++] = (sbyte)name[i];
+            buffer[offset++] = (sbyte)s[i];
     }
 
-    public static void getChars(string name, int first, int last, char[] m_workBuf, int offeset)
+    public static void getChars(string s, int first, int last, char[] buffer, int offset)
     {
-        name.CopyTo(first, m_workBuf, offeset, last - first);
+        s.CopyTo(first, buffer, offset, last - first);
     }
 
-    public static bool equalsIgnoreCase(string hasMoreInfo, string p)
+    public static bool equalsIgnoreCase(string s1, string s2)
     {
-        if (p == null)
-            return hasMoreInfo == null;
+        if (s2 == null)
+            return s1 == null;
 
         // Throws if only the first argument is null; compares lower-cased forms using the current
         // culture.
-        return hasMoreInfo.ToLower().Equals(p.ToLower());
+        return s1.ToLower().Equals(s2.ToLower());
 
     }
 
@@ -44,11 +44,11 @@ public class Utilities
 
     }
 
-    public static bool EqualsIgnoreCase(String p_1, String p_2)
+    public static bool EqualsIgnoreCase(String s1, String s2)
     {
 
         // Unlike equalsIgnoreCase, this throws if either argument is null.
-        return p_1.ToUpper() == p_2.ToUpper();
+        return s1.ToUpper() == s2.ToUpper();
     }
 
     #region "Conversion methods"

@@ -8,7 +8,7 @@ namespace selnovia.common.xml
         /// <summary>
         /// Returns immediately without reading the stream or calling the listener.
         /// </summary>
-        public static void Parse(Object listner, DataInputStream xmlDis)
+        public static void Parse(Object listener, DataInputStream xmlDis)
         {
         }
     }
