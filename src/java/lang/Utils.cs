@@ -396,9 +396,9 @@ namespace java.io
 			return m_inStream.read(buf, off, len);
 		}
 
-		public override void mark(int i)
+		public override void mark(int readlimit)
 		{
-			m_inStream.mark(i);
+			m_inStream.mark(readlimit);
 		}
 
 		public override bool markSupported()
@@ -549,9 +549,9 @@ namespace java.io
 
 
 
-		public int skipBytes(int p)
+		public int skipBytes(int n)
 		{
-			return (int)skip(p);
+			return (int)skip(n);
 		}
 
 	}
@@ -635,51 +635,51 @@ namespace java.io
 			m_writer = new System.IO.BinaryWriter(outStream.m_stream);
 		}
 
-		public virtual void writeInt(int i)
+		public virtual void writeInt(int v)
 		{
 			// BinaryWriter writes in host order, so values are swapped first to produce big-endian
 			// output.
-			m_writer.Write(Utilities.HostToNetworkOrder(i));
+			m_writer.Write(Utilities.HostToNetworkOrder(v));
 		}
 
-		public virtual void writeLong(long i)
+		public virtual void writeLong(long v)
 		{
-			m_writer.Write(Utilities.HostToNetworkOrder(i));
+			m_writer.Write(Utilities.HostToNetworkOrder(v));
 		}
 
-		public virtual void writeByte(int i)
+		public virtual void writeByte(int v)
 		{
-			// A BinaryWriter writes one byte for an sbyte, so only the low 8 bits of i are kept;
+			// A BinaryWriter writes one byte for an sbyte, so only the low 8 bits of v are kept;
 			// 0x1FF writes 0xFF.
-			m_writer.Write((sbyte)i);
+			m_writer.Write((sbyte)v);
 		}
 
-		public virtual void writeShort(int i)
+		public virtual void writeShort(int v)
 		{
-			m_writer.Write(Utilities.HostToNetworkOrder((short)i));
+			m_writer.Write(Utilities.HostToNetworkOrder((short)v));
 		}
 
-		public virtual void writeFloat(float i)
+		public virtual void writeFloat(float v)
 		{
 			// The float's 32-bit IEEE 754 pattern is sent as an int; readFloat reverses this.
-			writeInt(System.BitConverter.ToInt32(System.BitConverter.GetBytes(i), 0));
+			writeInt(System.BitConverter.ToInt32(System.BitConverter.GetBytes(v), 0));
 		}
 
-		public virtual void writeBoolean(bool i)
+		public virtual void writeBoolean(bool v)
 		{
 			// BinaryWriter writes a bool as a single byte, 1 or 0, which readBoolean reads back as
 			// any nonzero being true.
-			m_writer.Write(i);
+			m_writer.Write(v);
 		}
 
-		public virtual void writeChar(char i)
+		public virtual void writeChar(char v)
 		{
-			writeShort(i);
+			writeShort(v);
 		}
 
-		public virtual void writeUTF(String i)
+		public virtual void writeUTF(String str)
 		{
-			byte[] b = System.Text.Encoding.UTF8.GetBytes(i);
+			byte[] b = System.Text.Encoding.UTF8.GetBytes(str);
 			// The byte count is written as 16 bits, which readUTF reads back unsigned.
 			writeShort((short)b.Length);
 			m_writer.Write(b);
