@@ -55,8 +55,8 @@ public class ByteArrayInputStream : InputStream {
             // end-of-stream result.
             ret = 0xff & sb;
          } else {
-            byte sb = Convert.ToByte(m_buffer.GetValue(m_pos++));
-            ret = 0xff & sb;
+            byte b = Convert.ToByte(m_buffer.GetValue(m_pos++));
+            ret = 0xff & b;
          }
       }
 

@@ -13,8 +13,7 @@ public class CSharpUtils
   
   public static byte[] string_toByteArray(String s)
   {
-    UTF8Encoding utf8Encoding = new UTF8Encoding();
-    return utf8Encoding.GetBytes(s);
+    return new UTF8Encoding().GetBytes(s);
   }
 
   public static double DegreeToRadian(double angle)
@@ -24,15 +23,15 @@ public class CSharpUtils
 
   public static String IntToHex(int hexint)
   {
-    int flag = 1;
+    int digit = 1;
     int temp;
     String s = "";
     // Produces one digit per pass from the lowest up; zero gives an empty string, e.g. 255 gives
     // "FF".
-    while (hexint + 15 > Math.Pow(16, flag - 1))
+    while (hexint + 15 > Math.Pow(16, digit - 1))
     {
-      temp = (int)(hexint % Math.Pow(16, flag));
-      temp = (int)(temp / Math.Pow(16, flag - 1));
+      temp = (int)(hexint % Math.Pow(16, digit));
+      temp = (int)(temp / Math.Pow(16, digit - 1));
       if (temp <= 9)
       {
         s = (char)(temp + 48) + s;
@@ -43,7 +42,7 @@ public class CSharpUtils
         s = (char)(temp + 55) + s;
       }
       hexint -= temp;
-      flag += 1;
+      digit += 1;
     }
     return s;
   }
@@ -67,18 +66,18 @@ public class CSharpUtils
   {
     // The resource path is "res" followed by the name, so the name needs its own leading
     // separator.
-    StreamResourceInfo main = System.Windows.Application.GetResourceStream(new Uri("res" + resourceName, UriKind.Relative));
-    if (main == null)
+    StreamResourceInfo resource = System.Windows.Application.GetResourceStream(new Uri("res" + resourceName, UriKind.Relative));
+    if (resource == null)
     {
       return null;
     }
 
-    byte[] buff = new byte[main.Stream.Length];
+    byte[] buff = new byte[resource.Stream.Length];
     // Read may deliver fewer bytes than asked, so it is called until the buffer is full.
     int done = 0, count;
-    while (done < buff.Length && (count = main.Stream.Read(buff, done, buff.Length - done)) > 0)
+    while (done < buff.Length && (count = resource.Stream.Read(buff, done, buff.Length - done)) > 0)
       done += count;
-    main.Stream.Close();
+    resource.Stream.Close();
 
     return new ByteArrayInputStream(buff);
   }
